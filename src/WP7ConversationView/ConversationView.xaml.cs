@@ -1,0 +1,15 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Ink;
+using System.Windows.Media.Animation;
+
+namespace WP7ConversationView
+{
+    public partial class ConversationView : UserControl
+    {
+        public ConversationView()
+        {
+            InitializeComponent();
+        }
+    }
+}
