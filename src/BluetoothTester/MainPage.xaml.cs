@@ -192,7 +192,7 @@ namespace BluetoothTester
                 if (_ConnectionSocket != IntPtr.Zero)
                 {
                     string sendData = "CIAO";
-                    Phone.Phone.Bluetooth.SocketSend(_ConnectionSocket, sendData, sendData.Length);
+                    Phone.Phone.Bluetooth.SocketSend(_ConnectionSocket, sendData, sendData.Length * 2);
                 }
 
                 // Change to connected state
