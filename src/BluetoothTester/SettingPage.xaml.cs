@@ -40,6 +40,7 @@ namespace BluetoothTester
             this.ApplicationBar.Buttons.Add(saveButton);
             this.ApplicationBar.Buttons.Add(cancelButton);
             this.AppSettings = new AppSettings();
+            loopPortNumber.SelectedItem = AppSettings.PortNumberSetting;
             // Setting the DataContext after InitializeComponent lets the check box binding resolve
             // against the new settings object.
             this.DataContext = AppSettings;
