@@ -31,6 +31,7 @@ namespace BluetoothTester.Tests
             string serverSeen = string.Empty, localAddress = string.Empty, remoteAddress = string.Empty;
             Assert.Equal(0, Phone.Phone.Bluetooth.StartServer(out listenSocket, ref recordHandle));
             Thread server = new Thread(() => Phone.Phone.Bluetooth.AcceptConnectionOnServer(listenSocket, out acceptedSocket, ref serverSeen));
+            server.IsBackground = true;
             server.Start();
 
             Assert.Equal(0, Phone.Phone.Bluetooth.SocketConnect(out clientSocket, "00112233AABB", 10, ref localAddress, ref remoteAddress));
@@ -43,11 +44,13 @@ namespace BluetoothTester.Tests
             Assert.Equal(sendData, ReceiveLine(acceptedSocket));
 
             Phone.Phone.Bluetooth.SocketClose(clientSocket);
+            // Left of the line: the zero byte after the carriage return and the UTF-16 line feed.
             int data = 0, ret = 0;
-            while (ret >= 0)
+            for (int reads = 0; reads < 4 && ret >= 0; reads++)
             {
                 ret = Phone.Phone.Bluetooth.SocketReceive(acceptedSocket, ref data);
             }
+            Assert.True(ret < 0);
 
             Phone.Phone.Bluetooth.StopServer(listenSocket, acceptedSocket, recordHandle);
             Assert.NotEqual(0, Phone.Phone.Bluetooth.SocketConnect(out clientSocket, "00112233AABB", 10, ref localAddress, ref remoteAddress));
