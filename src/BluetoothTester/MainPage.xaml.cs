@@ -39,7 +39,7 @@ namespace BluetoothTester
         Storyboard scrollViewerStoryboard;
         DoubleAnimation scrollViewerScrollToEndAnim;
 
-        DependencyProperty VerticalOffsetProperty = DependencyProperty.Register(
+        static readonly DependencyProperty VerticalOffsetProperty = DependencyProperty.Register(
            "VerticalOffset", typeof(double), typeof(MainPage), new PropertyMetadata((double)0, OnVerticalOffsetChanged));
         
         AppSettings _AppSettings;

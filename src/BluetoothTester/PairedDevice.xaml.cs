@@ -65,6 +65,10 @@ namespace BluetoothTester
             if (style == null)
                 throw new InvalidOperationException("The style was not found.");
 
+            // A search still running leaves its bar: this search's bar takes its place.
+            if (_ProgressBar != null)
+                ContentPanel.Children.Remove(_ProgressBar);
+
             _ProgressBar = new ProgressBar
             {
                 IsIndeterminate = true,
@@ -127,7 +131,9 @@ namespace BluetoothTester
 
             for (int i = 0; i < bookmarkList.Count; i++)
             {
-                oscDeviceInfo.Add(bookmarkList[i]);
+                // A bookmarked device that has since been paired is already listed.
+                if (!oscDeviceInfo.Contains(bookmarkList[i]))
+                    oscDeviceInfo.Add(bookmarkList[i]);
             }
 
             lstDestinations.DataContext = oscDeviceInfo;
@@ -163,6 +169,16 @@ namespace BluetoothTester
                     ContentPanel.Children.Remove(_ProgressBar);
                     PageTitle.Text = "Connect to";
                     lstDestinations.DataContext = oscDeviceInfo;
+                }
+                );
+            }
+            else
+            {
+                Dispatcher.BeginInvoke(() =>
+                {
+                    ContentPanel.Children.Remove(_ProgressBar);
+                    PageTitle.Text = "Connect to";
+                    MessageBox.Show("The search for devices failed", "Warning", MessageBoxButton.OK);
                 }
                 );
             }

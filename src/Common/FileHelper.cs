@@ -2,8 +2,8 @@
  * Stores known devices in the application's isolated storage as one text line per device, in
  * SaveFolder\SavedFile.txt. Saving appends a line of the form name,address,flag, followed by a
  * trailing comma. Loading reads the whole file, splits it on commas and rebuilds devices three
- * fields at a time. Duplicate addresses are dropped on load, keeping the first one. Names and
- * addresses must not contain commas, since loading splits on every comma.
+ * fields at a time. Duplicate addresses are dropped on load, keeping the first one. Since loading
+ * splits on every comma, a comma in a name is saved as a semicolon.
  */
 using System;
 using System.Collections.Generic;
@@ -41,7 +41,7 @@ namespace Common
             // record's name begins with the line break left from the line before and the groups of
             // three line up.
             StringWriter stringWriter=new StringWriter();
-            stringWriter.Write(devInfo.Name);
+            stringWriter.Write(devInfo.Name.Replace(',', ';'));
             stringWriter.Write(",");
             stringWriter.Write(devInfo.Address);
             stringWriter.Write(",");

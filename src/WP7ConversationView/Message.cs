@@ -9,10 +9,10 @@ namespace WP7ConversationView
     public class Message
     {
         /// <summary>
-        /// Read once when the class is first used, so every new Message gets the same timestamp
+        /// Read as each Message is created, so a new Message carries its own creation time
         /// unless Timestamp is set afterwards.
         /// </summary>
-        static DateTime _now = DateTime.Now;
+        DateTime _now = DateTime.Now;
 
         public Message()
         {

@@ -22,14 +22,18 @@ public static class Util
         string showStoryBoardKey = element.Name + "ShowAnim";
         Storyboard showStoryboard = element.Resources[showStoryBoardKey] as Storyboard;
         // completedAction runs only when a storyboard exists and finishes; on the direct
-        // Visibility path it is never called.
+        // Visibility path it is never called. The handler removes itself, so each show runs only
+        // its own action.
         if (showStoryboard != null)
         {
             showStoryboard.Begin();
-            showStoryboard.Completed += (s, e) =>
+            EventHandler completed = null;
+            completed = (s, e) =>
             {
+                showStoryboard.Completed -= completed;
                 completedAction.Invoke();
             };
+            showStoryboard.Completed += completed;
         }
         else
         {
