@@ -68,7 +68,7 @@ namespace BluetoothTester
             scrollViewerStoryboard.Children.Add(scrollViewerScrollToEndAnim);
 
             // Very important to add it to the resource otherwise the animation will not work
-            Resources.Add("foo", scrollViewerStoryboard);
+            Resources.Add("scrollViewerStoryboard", scrollViewerStoryboard);
         }
 
         private void ChangeConnectionState(Common.ConnectionState state)
@@ -305,7 +305,7 @@ namespace BluetoothTester
                             });
                         }
 
-                        Dispatcher.BeginInvoke(() => ScrollConvesationToEnd());                        
+                        Dispatcher.BeginInvoke(() => ScrollConversationToEnd());                        
                     }
                 }
                 else
@@ -373,7 +373,7 @@ namespace BluetoothTester
                                     });
                                 });
                             }
-                            Dispatcher.BeginInvoke(() => ScrollConvesationToEnd());
+                            Dispatcher.BeginInvoke(() => ScrollConversationToEnd());
                         }
                     }
                     else
@@ -547,12 +547,12 @@ namespace BluetoothTester
         private void TextInput_GotFocus(object sender, RoutedEventArgs e)
         {
             if (ConversationContentContainer.ActualHeight < ConversationScrollViewer.ActualHeight)
-                Util.Show(PaddingRectangle, () => ScrollConvesationToEnd());
+                Util.Show(PaddingRectangle, () => ScrollConversationToEnd());
             else
-                ScrollConvesationToEnd();
+                ScrollConversationToEnd();
         }
 
-        private void ScrollConvesationToEnd()
+        private void ScrollConversationToEnd()
         {
             scrollViewerScrollToEndAnim.From = ConversationScrollViewer.VerticalOffset;
             scrollViewerScrollToEndAnim.To = ConversationContentContainer.ActualHeight;
@@ -562,7 +562,7 @@ namespace BluetoothTester
         private void TextInput_LostFocus(object sender, RoutedEventArgs e)
         {
             Util.Hide(PaddingRectangle);
-            ScrollConvesationToEnd();
+            ScrollConversationToEnd();
         }
     }
 }

@@ -122,16 +122,16 @@ namespace Phone
                 return Core.BluetoothLibCaller.lib.GetPairedDevice(ref pairedDevice);
             }
 
-            public static int SearchBTDevice(ref string pairedDevice, ref int length)
+            public static int SearchBTDevice(ref string foundDevice, ref int length)
             {
                 if (Microsoft.Devices.Environment.DeviceType == DeviceType.Emulator)
                 {
-                    pairedDevice = "Device 1;000000000000";
+                    foundDevice = "Device 1;000000000000";
                     length = 1;
                     return 0;
                 }
 
-                return Core.BluetoothLibCaller.lib.SearchBTDevice(ref pairedDevice, ref length);
+                return Core.BluetoothLibCaller.lib.SearchBTDevice(ref foundDevice, ref length);
             }
 
         }
