@@ -89,20 +89,20 @@ namespace BluetoothTester
                         SenderZone.Visibility = System.Windows.Visibility.Collapsed;
 
                         // Hide all button icons
-                        ApplicationBarHelpers.DisableButton(base.ApplicationBar, 0);
-                        ApplicationBarHelpers.DisableButton(base.ApplicationBar, 1);
-                        ApplicationBarHelpers.DisableButton(base.ApplicationBar, 2);
-                        ApplicationBarHelpers.DisableButton(base.ApplicationBar, 3);
+                        ApplicationBarHelpers.DisableButton(base.ApplicationBar, (int)AppBarButtons.SendMessage);
+                        ApplicationBarHelpers.DisableButton(base.ApplicationBar, (int)AppBarButtons.ClientConnect);
+                        ApplicationBarHelpers.DisableButton(base.ApplicationBar, (int)AppBarButtons.ServerConnect);
+                        ApplicationBarHelpers.DisableButton(base.ApplicationBar, (int)AppBarButtons.Disconnect);
                         MessageTextBlock.Text = "Bleutooth is Off";
                         break;
                     case Common.ConnectionState.YesBluetooth:
                         PageTitle.Foreground = new SolidColorBrush(Colors.White);
 
                         // Hide all button icons
-                        ApplicationBarHelpers.DisableButton(base.ApplicationBar, 0);
-                        ApplicationBarHelpers.DisableButton(base.ApplicationBar, 1);
-                        ApplicationBarHelpers.DisableButton(base.ApplicationBar, 2);
-                        ApplicationBarHelpers.DisableButton(base.ApplicationBar, 3);
+                        ApplicationBarHelpers.DisableButton(base.ApplicationBar, (int)AppBarButtons.SendMessage);
+                        ApplicationBarHelpers.DisableButton(base.ApplicationBar, (int)AppBarButtons.ClientConnect);
+                        ApplicationBarHelpers.DisableButton(base.ApplicationBar, (int)AppBarButtons.ServerConnect);
+                        ApplicationBarHelpers.DisableButton(base.ApplicationBar, (int)AppBarButtons.Disconnect);
                         MessageTextBlock.Text = "Bleutooth is On";
                         break;
                     case Common.ConnectionState.Disconnected:
@@ -112,10 +112,10 @@ namespace BluetoothTester
                         SenderZone.Visibility = System.Windows.Visibility.Collapsed;
 
                         // Admin has to choose mode -> enable 'client pick' and 'enable server' icon
-                        ApplicationBarHelpers.DisableButton(base.ApplicationBar, 0);
-                        ApplicationBarHelpers.EnableButton(base.ApplicationBar, 1);
-                        ApplicationBarHelpers.EnableButton(base.ApplicationBar, 2);
-                        ApplicationBarHelpers.DisableButton(base.ApplicationBar, 3);
+                        ApplicationBarHelpers.DisableButton(base.ApplicationBar, (int)AppBarButtons.SendMessage);
+                        ApplicationBarHelpers.EnableButton(base.ApplicationBar, (int)AppBarButtons.ClientConnect);
+                        ApplicationBarHelpers.EnableButton(base.ApplicationBar, (int)AppBarButtons.ServerConnect);
+                        ApplicationBarHelpers.DisableButton(base.ApplicationBar, (int)AppBarButtons.Disconnect);
                         MessageTextBlock.Text = string.Empty;
                         break;
                     case Common.ConnectionState.ClientConnected:
@@ -123,28 +123,28 @@ namespace BluetoothTester
                         if (!autoReply) // Show Text Editor, has to be if auto reply off
                         {
                             SenderZone.Visibility = System.Windows.Visibility.Visible;
-                            ApplicationBarHelpers.EnableButton(base.ApplicationBar, 0);
+                            ApplicationBarHelpers.EnableButton(base.ApplicationBar, (int)AppBarButtons.SendMessage);
                         }
                         else
                         {
                             // Replies are sent automatically
                             SenderZone.Visibility = System.Windows.Visibility.Collapsed;
-                            ApplicationBarHelpers.DisableButton(base.ApplicationBar, 0);
+                            ApplicationBarHelpers.DisableButton(base.ApplicationBar, (int)AppBarButtons.SendMessage);
                         }
 
-                        ApplicationBarHelpers.DisableButton(base.ApplicationBar, 1);
-                        ApplicationBarHelpers.DisableButton(base.ApplicationBar, 2);
-                        ApplicationBarHelpers.EnableButton(base.ApplicationBar, 3);
+                        ApplicationBarHelpers.DisableButton(base.ApplicationBar, (int)AppBarButtons.ClientConnect);
+                        ApplicationBarHelpers.DisableButton(base.ApplicationBar, (int)AppBarButtons.ServerConnect);
+                        ApplicationBarHelpers.EnableButton(base.ApplicationBar, (int)AppBarButtons.Disconnect);
                         MessageTextBlock.Text = string.Empty;
                         break;
                     case Common.ConnectionState.ServerWaiting:
                         PageTitle.Foreground = new SolidColorBrush(Colors.Yellow);
 
                         // Disable all icons, waiting for connection
-                        ApplicationBarHelpers.DisableButton(base.ApplicationBar, 0);
-                        ApplicationBarHelpers.DisableButton(base.ApplicationBar, 1);
-                        ApplicationBarHelpers.DisableButton(base.ApplicationBar, 2);
-                        ApplicationBarHelpers.EnableButton(base.ApplicationBar, 3);
+                        ApplicationBarHelpers.DisableButton(base.ApplicationBar, (int)AppBarButtons.SendMessage);
+                        ApplicationBarHelpers.DisableButton(base.ApplicationBar, (int)AppBarButtons.ClientConnect);
+                        ApplicationBarHelpers.DisableButton(base.ApplicationBar, (int)AppBarButtons.ServerConnect);
+                        ApplicationBarHelpers.EnableButton(base.ApplicationBar, (int)AppBarButtons.Disconnect);
                         MessageTextBlock.Text = "Waiting for new connection...";
                         break;
                     case Common.ConnectionState.ServerAccepted:
@@ -152,18 +152,18 @@ namespace BluetoothTester
                         if (!autoReply)
                         {
                             SenderZone.Visibility = System.Windows.Visibility.Visible;
-                            ApplicationBarHelpers.EnableButton(base.ApplicationBar, 0);
+                            ApplicationBarHelpers.EnableButton(base.ApplicationBar, (int)AppBarButtons.SendMessage);
                         }
                         else
                         {
                             // Replies are sent automatically
                             SenderZone.Visibility = System.Windows.Visibility.Collapsed;
-                            ApplicationBarHelpers.DisableButton(base.ApplicationBar, 0);
+                            ApplicationBarHelpers.DisableButton(base.ApplicationBar, (int)AppBarButtons.SendMessage);
                         }
 
-                        ApplicationBarHelpers.DisableButton(base.ApplicationBar, 1);
-                        ApplicationBarHelpers.DisableButton(base.ApplicationBar, 2);
-                        ApplicationBarHelpers.EnableButton(base.ApplicationBar, 3);
+                        ApplicationBarHelpers.DisableButton(base.ApplicationBar, (int)AppBarButtons.ClientConnect);
+                        ApplicationBarHelpers.DisableButton(base.ApplicationBar, (int)AppBarButtons.ServerConnect);
+                        ApplicationBarHelpers.EnableButton(base.ApplicationBar, (int)AppBarButtons.Disconnect);
                         MessageTextBlock.Text = "Connection from " + _RemoteAddress;
                         break;
                 }
@@ -398,7 +398,7 @@ namespace BluetoothTester
             }
 
             int ret = Phone.Phone.Bluetooth.GetBluetoothStatus();
-            if (ret == 0)
+            if (ret == (int)Phone.Phone.BluetoothState.PowerOff)
             {
                 ChangeConnectionState(Common.ConnectionState.NoBluetooth);
                 ret = -1;

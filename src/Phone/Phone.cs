@@ -95,7 +95,7 @@ namespace Phone
             {
                 if (Microsoft.Devices.Environment.DeviceType == DeviceType.Emulator)
                 {
-                    return 2;
+                    return (int)BluetoothState.Discoverable;
                 }
                 
                 return Core.BluetoothLibCaller.lib.GetBluetoothStatus();
