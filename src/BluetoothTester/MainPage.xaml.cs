@@ -286,21 +286,17 @@ namespace BluetoothTester
 
                         if (_AppSettings.AutoReplySetting)  // Auto Reply
                         {
-                            string sendData = msgReceived;
-                            
-                            Phone.Phone.Bluetooth.SocketSend(_ConnectionSocket, sendData + "\r\n", (sendData + "\r\n").Length * 2);
+                            Phone.Phone.Bluetooth.SocketSend(_ConnectionSocket, msgReceived + "\r\n", (msgReceived + "\r\n").Length * 2);
                             this.Dispatcher.BeginInvoke(() =>
                             {
                                 this.Focus();  // For make it hide keyboard immediately
 
-                                string myText = sendData;
-                                
                                 this.TextInput.Text = string.Empty;
 
                                 messages.Add(new Message
                                 {
                                     Side = MessageSide.Me,
-                                    Text = myText
+                                    Text = msgReceived
                                 });
                             });
                         }
@@ -355,21 +351,17 @@ namespace BluetoothTester
 
                             if (_AppSettings.AutoReplySetting)  // Auto Reply
                             {
-                                string sendData = msgReceived;
-
-                                Phone.Phone.Bluetooth.SocketSend(_AcceptedSocket, sendData + "\r\n", (sendData + "\r\n").Length * 2);
+                                Phone.Phone.Bluetooth.SocketSend(_AcceptedSocket, msgReceived + "\r\n", (msgReceived + "\r\n").Length * 2);
                                 this.Dispatcher.BeginInvoke(() =>
                                 {
                                     this.Focus();  // For make it hide keyboard immediately
 
-                                    string myText = sendData;
-                                    
                                     this.TextInput.Text = string.Empty;
 
                                     messages.Add(new Message
                                     {
                                         Side = MessageSide.Me,
-                                        Text = myText
+                                        Text = msgReceived
                                     });
                                 });
                             }
@@ -497,13 +489,12 @@ namespace BluetoothTester
                 
             this.Focus();  // For make it hide keyboard immediately
             
-            string myText = sendData;
             TextInput.Text = string.Empty;
 
             messages.Add(new Message
             {
                 Side = MessageSide.Me,
-                Text = myText
+                Text = sendData
             });
             
             if (Microsoft.Devices.Environment.DeviceType == Microsoft.Devices.DeviceType.Emulator)
@@ -511,7 +502,7 @@ namespace BluetoothTester
                 messages.Add(new Message
                 {
                     Side = MessageSide.You,
-                    Text = myText
+                    Text = sendData
                 });
             }
             

@@ -51,7 +51,7 @@ namespace BluetoothTester
         private void DoneButton_Click(object sender, System.EventArgs e)
         {
             // IsChecked is a nullable bool, so an indeterminate (null) state is stored as false.
-            this.AppSettings.AutoReplySetting = chkAutoReply.IsChecked == true ? true : false;
+            this.AppSettings.AutoReplySetting = chkAutoReply.IsChecked == true;
             this.AppSettings.PortNumberSetting = loopPortNumber.SelectedItem;
             this.AppSettings.Save();
             // GoBack is only attempted when there is a page behind this one; otherwise the page

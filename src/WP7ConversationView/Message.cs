@@ -8,15 +8,9 @@ namespace WP7ConversationView
 {
     public class Message
     {
-        /// <summary>
-        /// Read as each Message is created, so a new Message carries its own creation time
-        /// unless Timestamp is set afterwards.
-        /// </summary>
-        DateTime _now = DateTime.Now;
-
         public Message()
         {
-            Timestamp = _now;
+            Timestamp = DateTime.Now;
         }
 
         public string Text
