@@ -23,10 +23,9 @@ namespace Phone.Core
         static BluetoothLibCaller()
         {
             Interop.Init();
-            BluetoothManager bm = new BluetoothManager();
             // The as cast leaves lib null if BluetoothManager does not implement
             // IBluetoothManager.
-            lib = bm as IBluetoothManager;
+            lib = new BluetoothManager() as IBluetoothManager;
         }
 
         public static int[] DestructorInts;
